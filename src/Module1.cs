@@ -595,6 +595,33 @@ unsafe partial class Module1
         aau();
     }
 
+    // the module's one CUI manager, made on the first call
+    internal static ZcadCuiManager* aat()
+    {
+        if (null == s_pCuiManager)
+        {
+            s_pCuiManager = (ZcadCuiManager*)Marshal.AllocHGlobal(sizeof(ZcadCuiManager)).ToPointer();
+        }
+
+        return s_pCuiManager;
+    }
+
+    internal static void aau()
+    {
+        if (null != s_pCuiManager)
+        {
+            Marshal.FreeHGlobal(new IntPtr(s_pCuiManager));
+            s_pCuiManager = null;
+        }
+    }
+
+    internal static string so(char* pString)
+    {
+        return null != pString ? new string(pString) : null;
+    }
+
+    private static ZcadCuiManager* s_pCuiManager = null;
+
     [System.Security.SecuritySafeCritical]
     internal static HwndSource gcnv_handle(cn* ptr)
     {
@@ -632,4 +659,30 @@ unsafe partial class Module1
         return ptr;
     }
     #endregion
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+[System.Runtime.CompilerServices.NativeCppClass]
+internal struct ZcadCuiManager
+{
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+[System.Runtime.CompilerServices.NativeCppClass]
+internal struct cn
+{
+}
+
+// the interop menu item that readMenuGroup builds; the CAD program reads it as ZcadClassicCUI.IZcadClassicInterOpMenuItem
+[StructLayout(LayoutKind.Sequential, Size = 64)]
+internal unsafe struct ZcadClassicMenuItemInterOp
+{
+    public char* pDisplayName;
+    public char* pDclForEnable;
+    public char* pDclForCheck;
+    public char* pMacroCommand;
+    public char* pMenuGroupName;
+    public ZcadClassicCUI.eClassicUiControl eControlType;
+    public ZcadClassicMenuItemInterOp* pFirstChild;
+    public ZcadClassicMenuItemInterOp* pNextSibling;
 }
