@@ -13,11 +13,9 @@ unsafe class Program
         ZcadCuiManager* pContext = (ZcadCuiManager*)Module1.zuipGetCuiManager();
         Console.WriteLine("zuipGetCuiManager: " + (null != pContext ? "a CUI manager" : "none"));
 
-        if (!Module1.isMainCUIXExist(pContext))
-        {
-            Console.WriteLine("isMainCUIXExist: False: there is no main CUIX at " + args[0]);
-        }
-        else
+        bool bMainCUIXExist = Module1.isMainCUIXExist(pContext);
+        Console.WriteLine("isMainCUIXExist: " + bMainCUIXExist + (bMainCUIXExist ? "" : ": there is no main CUIX at " + args[0]));
+        if (bMainCUIXExist)
         {
             std.list<std.wstring> wsNames = new std.list<std.wstring>();
             uint wsCount = Module1.getWorkspaceNames(pContext, &wsNames);
@@ -77,7 +75,7 @@ unsafe class Program
         Module1.unloadAllCUIX(pContext);
         Module1.zuipReleaseCuiManager();
         Module1.zcrxDelegatedUnloadEntry();
-        Console.WriteLine("unloaded");
+        Console.WriteLine("unloadAllCUIX, zuipReleaseCuiManager, zcrxDelegatedUnloadEntry: done");
         return 0;
     }
 
