@@ -233,8 +233,6 @@ namespace EvnoTec.ZwCAD.Customization
 
     public class MacroGroup
     {
-        [XmlAttribute]
-        public string Name;
         public List<MenuMacro> MenuMacros = new List<MenuMacro>();
     }
 

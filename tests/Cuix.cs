@@ -21,7 +21,7 @@ public abstract unsafe class CuixTest
     <Workspace Name='Classic' />
   </Workspaces>
   <MenuGroup Name='ZWCAD'>
-    <MacroGroups><MacroGroup Name='ZWCAD'><MenuMacros>
+    <MacroGroups><MacroGroup><MenuMacros>
       <MenuMacro ElementID='ID_Line'><macro Name='Line' Command='^C^C_line' MacroAlia='L' CLICommand='LINE' /></MenuMacro>
       <MenuMacro ElementID='ID_Model'><macro Name='Model' Command='^C^C_tilemode;1' /></MenuMacro>
       <MenuMacro ElementID='ID_Snap'><macro Name='Snap' Command='^B' /></MenuMacro>
@@ -47,7 +47,7 @@ public abstract unsafe class CuixTest
 </CustomizationSection>";
 
     protected const string PartialXml = @"<CustomizationSection><MenuGroup Name='EXPRESS'>
-  <MacroGroups><MacroGroup Name='EXPRESS'><MenuMacros>
+  <MacroGroups><MacroGroup><MenuMacros>
     <MenuMacro ElementID='ID_Break'><macro Name='Break' Command='^C^C_break' MacroAlia='BR' /></MenuMacro>
   </MenuMacros></MacroGroup></MacroGroups>
   <PopMenus><PopMenu Name='Express'><PopMenuItems><PopMenuItem NameRef='Break' MacroID='ID_Break' /></PopMenuItems></PopMenu></PopMenus>
