@@ -34,7 +34,7 @@ unsafe class Program
                 PrintItems((ZcadClassicMenuItemInterOp*)pRoot, "  ");
                 for (ZcadClassicMenuItemInterOp* pToolbar = ((ZcadClassicMenuItemInterOp*)pRoot)->pFirstChild; ZuIp.eCuixDbReadHint.eReadToolbar == hint && null != pToolbar; pToolbar = pToolbar->pNextSibling)
                 {
-                    toolbars.Add(Module1.so(pToolbar->pDisplayName));
+                    toolbars.Add(Module1.toManagedString(pToolbar->pDisplayName));
                 }
 
                 Module1.releaseInterOpObject(pContext, pRoot);
@@ -84,11 +84,11 @@ unsafe class Program
     {
         for (; null != pItem; pItem = pItem->pNextSibling)
         {
-            string line = indent + Module1.so(pItem->pDisplayName);
-            line += null != pItem->pDclForEnable ? "  enable " + Module1.so(pItem->pDclForEnable) : "";
-            line += null != pItem->pDclForCheck ? "  check " + Module1.so(pItem->pDclForCheck) : "";
-            line += null != pItem->pMacroCommand ? "  command " + Module1.so(pItem->pMacroCommand) : "";
-            Console.WriteLine(line + "  [" + Module1.so(pItem->pMenuGroupName) + ", " + pItem->eControlType + "]");
+            string line = indent + Module1.toManagedString(pItem->pDisplayName);
+            line += null != pItem->pDclForEnable ? "  enable " + Module1.toManagedString(pItem->pDclForEnable) : "";
+            line += null != pItem->pDclForCheck ? "  check " + Module1.toManagedString(pItem->pDclForCheck) : "";
+            line += null != pItem->pMacroCommand ? "  command " + Module1.toManagedString(pItem->pMacroCommand) : "";
+            Console.WriteLine(line + "  [" + Module1.toManagedString(pItem->pMenuGroupName) + ", " + pItem->eControlType + "]");
             PrintItems(pItem->pFirstChild, indent + "  ");
         }
     }

@@ -121,7 +121,7 @@ namespace EvnoTec.ZwCAD.Customization
 
         private static unsafe void readImageMenuItem(ImageMenuItem imageMenuItem, char* pMenuGroupName, ZcadClassicMenuItemInterOp* pParent)
         {
-            addInterOpMenuItem(pParent, imageMenuItem.Name, null, null, imageMenuItem.MenuMacroReference, Module1.so(pMenuGroupName), ZcadClassicCUI.eClassicUiControl.etoNone);
+            addInterOpMenuItem(pParent, imageMenuItem.Name, null, null, imageMenuItem.MenuMacroReference, Module1.toManagedString(pMenuGroupName), ZcadClassicCUI.eClassicUiControl.etoNone);
         }
 
         //a new item with its strings in native memory, added as the last child of pParent
@@ -172,10 +172,10 @@ namespace EvnoTec.ZwCAD.Customization
         {
             if (null != CurrentCUIX && null != pToolbarItem)
             {
-                Workspace ws = CurrentCUIX.getWorkspace(Module1.so(pToolbarItem->pWorkspaceName));
+                Workspace ws = CurrentCUIX.getWorkspace(Module1.toManagedString(pToolbarItem->pWorkspaceName));
                 if (null != ws)
                 {
-                    string sToolbarName = Module1.so(pToolbarItem->pToolbarName);
+                    string sToolbarName = Module1.toManagedString(pToolbarItem->pToolbarName);
                     foreach (WorkspaceToolbar wsToolbar in ws.WorkspaceToolbars)
                     {
                         if (null != wsToolbar && wsToolbar.ToolbarName == sToolbarName)

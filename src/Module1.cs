@@ -532,7 +532,7 @@ unsafe partial class Module1
     {
         try
         {
-            return CustSectionManager.isSameMenuGroupNameWithMainCUIX(so(pGroupName));
+            return CustSectionManager.isSameMenuGroupNameWithMainCUIX(toManagedString(pGroupName));
         }
         catch (Exception Ex)
         {
@@ -587,16 +587,16 @@ unsafe partial class Module1
     #region Methods - ZwClassicCUI::__managedFunctionInterop
     internal static ZuIp.IZcadCuiManager* zuipGetCuiManager()
     {
-        return (ZuIp.IZcadCuiManager*)aat();
+        return (ZuIp.IZcadCuiManager*)getCuiManagerInstance();
     }
 
     internal static void zuipReleaseCuiManager()
     {
-        aau();
+        releaseCuiManagerInstance();
     }
 
     // the module's one CUI manager, made on the first call
-    internal static ZcadCuiManager* aat()
+    internal static ZcadCuiManager* getCuiManagerInstance()
     {
         if (null == s_pCuiManager)
         {
@@ -606,7 +606,7 @@ unsafe partial class Module1
         return s_pCuiManager;
     }
 
-    internal static void aau()
+    internal static void releaseCuiManagerInstance()
     {
         if (null != s_pCuiManager)
         {
@@ -615,7 +615,7 @@ unsafe partial class Module1
         }
     }
 
-    internal static string so(char* pString)
+    internal static string toManagedString(char* pString)
     {
         return null != pString ? new string(pString) : null;
     }

@@ -16,8 +16,8 @@ public unsafe class ClassicMenuTests : CuixTest
         string lines = "";
         for (; null != pItem; pItem = pItem->pNextSibling)
         {
-            lines += indent + string.Join("|", Module1.so(pItem->pDisplayName), Module1.so(pItem->pDclForEnable), Module1.so(pItem->pDclForCheck),
-                                                Module1.so(pItem->pMacroCommand), Module1.so(pItem->pMenuGroupName), pItem->eControlType) + "\n";
+            lines += indent + string.Join("|", Module1.toManagedString(pItem->pDisplayName), Module1.toManagedString(pItem->pDclForEnable), Module1.toManagedString(pItem->pDclForCheck),
+                                                Module1.toManagedString(pItem->pMacroCommand), Module1.toManagedString(pItem->pMenuGroupName), pItem->eControlType) + "\n";
             lines += Lines(pItem->pFirstChild, indent + "  ");
         }
 
