@@ -623,7 +623,7 @@ unsafe partial class Module1
     private static ZcadCuiManager* s_pCuiManager = null;
 
     [System.Security.SecuritySafeCritical]
-    internal static HwndSource gcnv_handle(cn* ptr)
+    internal static HwndSource gcroot_handle(gcroot* ptr)
     {
         IntPtr intPtr = new IntPtr(*(long*)ptr);
         GCHandle gcHandle = (GCHandle)intPtr;
@@ -632,7 +632,7 @@ unsafe partial class Module1
 
     [System.Diagnostics.DebuggerStepThrough]
     [System.Security.SecurityCritical]
-    internal static cn* set_gcnv_handle(cn* ptr, HwndSource source)
+    internal static gcroot* set_gcroot_handle(gcroot* ptr, HwndSource source)
     {
         IntPtr intPtr = new IntPtr(*(long*)ptr);
         GCHandle gcHandle = (GCHandle)intPtr;
@@ -642,7 +642,7 @@ unsafe partial class Module1
 
     [System.Diagnostics.DebuggerStepThrough]
     [System.Security.SecurityCritical]
-    internal static void release_gcnv_handle(cn* ptr)
+    internal static void release_gcroot_handle(gcroot* ptr)
     {
         IntPtr intPtr = new IntPtr(*(long*)ptr);
         GCHandle gcHandle = (GCHandle)intPtr;
@@ -652,7 +652,7 @@ unsafe partial class Module1
 
     [System.Security.SecuritySafeCritical]
     [System.Diagnostics.DebuggerStepThrough]
-    internal static cn* allocate_gcnv_handle(cn* ptr)
+    internal static gcroot* allocate_gcroot_handle(gcroot* ptr)
     {
         IntPtr intPtr = (IntPtr)GCHandle.Alloc(null);
         *(long*)ptr = intPtr.ToInt64();
@@ -667,9 +667,10 @@ internal struct ZcadCuiManager
 {
 }
 
+// the C++ library's gcroot<HwndSource^>: the native holder of a GCHandle
 [StructLayout(LayoutKind.Sequential, Size = 8)]
 [System.Runtime.CompilerServices.NativeCppClass]
-internal struct cn
+internal struct gcroot
 {
 }
 
