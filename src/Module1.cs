@@ -384,7 +384,7 @@ unsafe partial class Module1
 
     internal static void setFloatingFrameTitleWidth(ZcadCuiManager* pCuiContext, HWND__* hWndParent, int length, int height)
     {
-        IntPtr hWnd = new IntPtr((void*)hWndParent);
+        IntPtr hWnd = new IntPtr(hWndParent);
         FloatingFrameHeadCtrl pHead = DocumentSwitchServices.getFloatingFrameHeader(hWnd);
         if (null != pHead)
         {
@@ -396,7 +396,7 @@ unsafe partial class Module1
 
     internal static void setFloatingFrameTransparency(ZcadCuiManager* pCuiContext, HWND__* hWndParent, int iTransparency)
     {
-        IntPtr hWnd = new IntPtr((void*)hWndParent);
+        IntPtr hWnd = new IntPtr(hWndParent);
         FloatingFrameHeadCtrl pHead = DocumentSwitchServices.getFloatingFrameHeader(hWnd);
         if (null != pHead)
         {
@@ -406,7 +406,7 @@ unsafe partial class Module1
 
     internal static void DocumentWindowActivated(ZcadCuiManager* pCuiContext, HWND__* hWnd)
     {
-        IntPtr cnvHWnd = new IntPtr((void*)hWnd);
+        IntPtr cnvHWnd = new IntPtr(hWnd);
         FloatingFrameHeadCtrl pHead = DocumentSwitchServices.getFloatingFrameHeader(cnvHWnd);
         if (null != pHead)
         {
@@ -416,7 +416,7 @@ unsafe partial class Module1
 
     internal static void DocumentWindowRemoved(ZcadCuiManager* pCuiContext, HWND__* hWnd)
     {
-        IntPtr cnvHWnd = new IntPtr((void*)hWnd);
+        IntPtr cnvHWnd = new IntPtr(hWnd);
         DocumentSwitchServices.FloatingFrameClosed(cnvHWnd);
     }
 
@@ -434,7 +434,7 @@ unsafe partial class Module1
 
     internal static void DocumentWindowCreated(ZcadCuiManager* pCuiContext, HWND__* hWnd)
     {
-        IntPtr cnvHWnd = new IntPtr((void*)hWnd);
+        IntPtr cnvHWnd = new IntPtr(hWnd);
         FloatingFrameHeadCtrl pHead = DocumentSwitchServices.getFloatingFrameHeader(cnvHWnd);
         if (null != pHead)
         {
@@ -444,7 +444,7 @@ unsafe partial class Module1
 
     internal static void DocumentWindowDocked(ZcadCuiManager* pCuiContext, HWND__* hWnd)
     {
-        IntPtr cnvHWnd = new IntPtr((void*)hWnd);
+        IntPtr cnvHWnd = new IntPtr(hWnd);
         FloatingFrameHeadCtrl pHead = DocumentSwitchServices.getFloatingFrameHeader(cnvHWnd);
         if (null != pHead)
         {
@@ -454,7 +454,7 @@ unsafe partial class Module1
 
     internal static void enableMinMaxCloseBtn(ZcadCuiManager* pCuiContext, HWND__* hWnd, [MarshalAs(UnmanagedType.U1)] bool bIsEnable)
     {
-        IntPtr cnvHWnd = new IntPtr((void*)hWnd);
+        IntPtr cnvHWnd = new IntPtr(hWnd);
         FloatingFrameHeadCtrl pHead = DocumentSwitchServices.getFloatingFrameHeader(cnvHWnd);
         if (null != pHead)
         {
@@ -464,7 +464,7 @@ unsafe partial class Module1
 
     internal static void enableCloseBtn(ZcadCuiManager* pCuiContext, HWND__* hWnd, [MarshalAs(UnmanagedType.U1)] bool bIsEnable)
     {
-        IntPtr cnvHWnd = new IntPtr((void*)hWnd);
+        IntPtr cnvHWnd = new IntPtr(hWnd);
         FloatingFrameHeadCtrl pHead = DocumentSwitchServices.getFloatingFrameHeader(cnvHWnd);
         if (null != pHead)
         {
@@ -475,7 +475,7 @@ unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool isMorePopupOpen(ZcadCuiManager* pCuiContext, HWND__* hWnd)
     {
-        IntPtr cnvHWnd = new IntPtr((void*)hWnd);
+        IntPtr cnvHWnd = new IntPtr(hWnd);
         return DocumentSwitchServices.GetIsMorePopupOpen(cnvHWnd);
     }
 
@@ -483,7 +483,7 @@ unsafe partial class Module1
     {
         if (bitmap != null)
         {
-            FloatingFrameDragDropManager.ResetMaskWindowBackground((IntPtr)(void*)bitmap);
+            FloatingFrameDragDropManager.ResetMaskWindowBackground((IntPtr)bitmap);
         }
     }
 
