@@ -61,10 +61,6 @@ namespace EvnoTec.ZwCAD.Customization
 
                         listAccel.Add(sKeyboardAccelerator);
                     }
-                    else
-                    {
-                        continue;
-                    }
                 }//foreach (Accelerator tempAccelerator in accelerators)
 
                 return true;
@@ -75,7 +71,7 @@ namespace EvnoTec.ZwCAD.Customization
 
         private static bool addGroupToList(string sGroupName, ButtonGroup buttonGroup, ref System.Collections.Generic.List<string> mousebuttonlist)
         {
-            if (!(null == sGroupName) && null != buttonGroup)
+            if (null != sGroupName && null != buttonGroup)
             {
                 ButtonItemCollection buttonItemArr = buttonGroup.ButtonItems;
                 if (null != buttonItemArr && buttonItemArr.Count > 0)
@@ -101,10 +97,6 @@ namespace EvnoTec.ZwCAD.Customization
 
                             mousebuttonlist.Add(sMousbutton);
                         }
-                        else
-                        {
-                            continue;
-                        }
                     }//foreach (ButtonItem btnTemp in buttonGroup.ButtonItems)
 
                     return true;
@@ -122,9 +114,7 @@ namespace EvnoTec.ZwCAD.Customization
             }
             else
             {
-                char[] aSplitSeparators = new char[1];
-                aSplitSeparators[0] = '+';
-                string[] aSplitString = strAccelFVirt.Split(aSplitSeparators);
+                string[] aSplitString = strAccelFVirt.Split('+');
                 if (null != aSplitString && aSplitString.Length >= 1)
                 {
                     string shrtCutKeyModTemp = string.Empty;//modifier
@@ -148,24 +138,16 @@ namespace EvnoTec.ZwCAD.Customization
                             }
                             else if ("\"" == aE.Substring(0,1))
                             {
-                                char[] charsToTrim = new char[1];
-                                charsToTrim[0] = '"';
-                                shrtCutKeyPrimTemp = aE.TrimStart(charsToTrim);
-                                char[] charsToTrim2 = new char[1];
-                                charsToTrim2[0] = '"';
-                                shrtCutKeyPrimTemp = shrtCutKeyPrimTemp.TrimEnd(charsToTrim2);
+                                shrtCutKeyPrimTemp = aE.TrimStart('"');
+                                shrtCutKeyPrimTemp = shrtCutKeyPrimTemp.TrimEnd('"');
                             }
 
                             continue;
                         }//if (!string.IsNullOrEmpty(aE))
                     }//for (int i = 0; i < aSplitString.Length; i++)
 
-                    char[] charsToTrim1 = new char[1];
-                    charsToTrim1[0] = '+';
-                    shrtCutKeyModTemp = shrtCutKeyModTemp.TrimStart(charsToTrim1);
-                    char[] charsToTrim3 = new char[1];
-                    charsToTrim3[0] = '+';
-                    shrtCutKeyModTemp = shrtCutKeyModTemp.TrimEnd(charsToTrim3);
+                    shrtCutKeyModTemp = shrtCutKeyModTemp.TrimStart('+');
+                    shrtCutKeyModTemp = shrtCutKeyModTemp.TrimEnd('+');
 
                     if (string.IsNullOrEmpty(shrtCutKeyModTemp))//if shrtCutKeyModTemp is empty
                     {

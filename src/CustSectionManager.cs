@@ -38,7 +38,6 @@ namespace EvnoTec.ZwCAD.Customization
                     string sPartialFile = it.Current;
                     cpFiles.Add(sPartialFile.ToLower());
                 }
-                return cpFiles;
             }
 
             return cpFiles;
@@ -64,10 +63,7 @@ namespace EvnoTec.ZwCAD.Customization
             {
                 if (null != MainCUIXDoc)
                 {
-                    if (null != MainCUIXDoc)
-                    {
-                        return (CustomizationSection)Document.MainCuiFile;
-                    }
+                    return (CustomizationSection)Document.MainCuiFile;
                 }
 
                 return null;
@@ -185,7 +181,7 @@ namespace EvnoTec.ZwCAD.Customization
                 }
                 else
                 {
-                    Workspace tempWS = new Workspace(MainCUIX, wSName);
+                    new Workspace(MainCUIX, wSName);
                     MainCUIX.UpdateWorkspaceConfig(wSName, true, true);
                     EvnoTec.ZwCAD.Internal.Windows.QuickAccessToolbarService.SetWorkspaceList(MainCUIX.Workspaces.GetWorkspaceNames());
                 }
@@ -250,13 +246,13 @@ namespace EvnoTec.ZwCAD.Customization
                         {
                             foreach (DoubleClickAction tempMAP in dCArr)
                             {
-                                if ((null != tempMAP && null != tempMAP.DoubleClickCmd) && !(null == tempMAP.DxfName))
+                                if ((null != tempMAP && null != tempMAP.DoubleClickCmd) && null != tempMAP.DxfName)
                                 {
                                     DoubleClickCmd doubleClickCmd = tempMAP.DoubleClickCmd;
                                     if (null != doubleClickCmd && null != doubleClickCmd.MenuMacroReference)
                                     {
                                         MenuMacro mcr = doubleClickCmd.MenuMacroReference;
-                                        if (null != mcr && null != mcr.macro && !(null == mcr.macro.Command))
+                                        if (null != mcr && null != mcr.macro && null != mcr.macro.Command)
                                         {
                                             string szString = tempMAP.DxfName + "," + mcr.macro.Command;
                                             pMultList.Add(szString);
@@ -357,10 +353,7 @@ namespace EvnoTec.ZwCAD.Customization
 
                                 foreach (MenuMacro mcr in tempMacGr.MenuMacros)
                                 {
-                                    if (null != mcr && null != mcr.macro)
-                                    {
-                                    }
-                                    else
+                                    if (null == mcr || null == mcr.macro)
                                     {
                                         continue;
                                     }
@@ -461,7 +454,7 @@ namespace EvnoTec.ZwCAD.Customization
 
         private static void parseNameRefValue(string sNameRefValue, out string sDclForEnable, out string sDclForCheck, out string sDisplayName)
         {
-            if ((string)null == sNameRefValue || "" == sNameRefValue)
+            if (null == sNameRefValue || "" == sNameRefValue)
             {
                 sDclForEnable = null;
                 sDclForCheck = null;
