@@ -34,10 +34,10 @@ namespace EvnoTec.ZwCAD.Customization
                 {
                     if (null != tempAccelerator && null != tempAccelerator.MenuMacroReference && null != tempAccelerator.MenuMacroReference.macro)
                     {
-                        string virtChar = tempAccelerator.AccKeys;
-                        if (string.IsNullOrEmpty(virtChar))
+                        string accKeys = tempAccelerator.AccKeys;
+                        if (string.IsNullOrEmpty(accKeys))
                         {
-                            virtChar = "NONE";
+                            accKeys = "NONE";
                         }
 
                         string accelChar;
@@ -55,7 +55,7 @@ namespace EvnoTec.ZwCAD.Customization
                         const string gap = ",";
                         if (!string.IsNullOrEmpty(accelChar))
                         {
-                            sKeyboardAccelerator = virtChar + gap + accelChar + gap + sMacroCommand;
+                            sKeyboardAccelerator = accKeys + gap + accelChar + gap + sMacroCommand;
 
                         }
 
